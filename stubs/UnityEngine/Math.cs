@@ -167,7 +167,7 @@ namespace UnityEngine
 
 		public static bool operator !=(Matrix4x4 a, Matrix4x4 b)
 		{
-			return a._value != b._value;
+			return !(a == b);
 		}
 
 		public override bool Equals(object other)
