@@ -24,10 +24,9 @@ namespace UnityEngine
 					Destroy(child.gameObject);
 				}
 				go.transform.SetParent(null);
-				foreach (Component component in go._components)
+				foreach (Component component in go._components.ToArray())
 				{
-					Engine._components.Remove(component);
-					component._destroyed = true;
+					Destroy(component);
 				}
 				Engine._objects.Remove(go);
 			}
