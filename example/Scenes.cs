@@ -15,11 +15,11 @@ public static class Scenes
 
 	public static void Intro()
 	{
-		// A blank placeholder movie, four seconds long.
+		// A blank placeholder movie, four seconds long, with a silent sound track.
 		MovieTexture movie = new MovieTexture();
 		movie.name = "IntroMovie";
 		movie.duration = 4;
-		movie.audioClip = new AudioClip();
+		movie.audioClip = AudioClip.Create("IntroMovie", 4 * 8000, 1, 8000, false);
 
 		GameObject screen = new GameObject("MovieScreen");
 		Material material = new Material();
@@ -77,8 +77,7 @@ public static class Scenes
 		game.cursor = new GameObject("Cursor").transform;
 		game.spawner = spawner;
 		game._particleSystem = burst.GetComponent<ParticleSystem>();
-		game.noise = new AudioClip();
-		game.noise.name = "noise";
+		game.noise = AudioClip.Create("noise", 8000, 1, 8000, false);
 		game.loseMessage = loseMessage;
 		controller.AddComponent<PlayerInput>();
 	}

@@ -99,6 +99,7 @@ public class GameController : MonoBehaviour
 		if (_instance != null)
 		{
 			Destroy(this);
+			return;
 		}
 		_instance = this;
 		sequences = new List<MusicSequence>();

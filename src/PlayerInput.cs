@@ -52,6 +52,7 @@ public class PlayerInput : MonoBehaviour
 		if (_instance != null)
 		{
 			Destroy(this);
+			return;
 		}
 		_instance = this;
 	}

@@ -15,7 +15,7 @@ public class Test : MonoBehaviour
 			// needs more than 16000 samples.
 			float[] data = new float[ac.samples - 1000 - 15000];
 
-			AudioClip newClip = new AudioClip();
+			AudioClip newClip = AudioClip.Create(ac.name, data.Length / ac.channels, ac.channels, ac.frequency, false);
 
 			ac.GetData(data, 1000);
 			newClip.SetData(data, 0);

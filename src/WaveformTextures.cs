@@ -28,6 +28,8 @@ public class WaveformTextures : MonoBehaviour
 		Camera renderCam = new GameObject("RenderCamera").AddComponent<Camera>();
 		Transform renderCamTrans = renderCam.GetComponent<Transform>();
 		renderCam.orthographic = true;
+		// Renders only when asked to below, so that no later frame draws over the last texture.
+		renderCam.enabled = false;
 		// The camera sits at x = 525, away from the game scene, and frames the waveform objects
 		// placed at x = 500.
 		renderCamTrans.position = new Vector3(525, 0, -10);
@@ -64,6 +66,8 @@ public class WaveformTextures : MonoBehaviour
 				visualisation.TransformPoints();
 
 				renderCam.Render();
+				// Out of view once drawn, so that the next texture shows its own clip alone.
+				visualisation.gameObject.SetActive(false);
 
 				waveformTextures.Add(tex);
 			}

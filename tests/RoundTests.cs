@@ -92,6 +92,11 @@ public class RoundTests
 	public void ArrowsMoveTheCursorOneLaneAPressWithinTheDiskUnlessPaused()
 	{
 		GameController game = World.StartRound();
+		// Second copies destroy themselves, and the first ones go on.
+		GameObject second = new GameObject("Second");
+		second.AddComponent<PlayerInput>();
+		second.AddComponent<GameController>();
+		Assert.Same(game, GameController.instance);
 
 		for (int i = 0; i < 9; i++)
 		{

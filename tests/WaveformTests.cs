@@ -57,7 +57,7 @@ public class WaveformTests : IDisposable
 		{
 			data[i] = MathF.Sin(i);
 		}
-		AudioClip clip = new AudioClip();
+		AudioClip clip = AudioClip.Create("Clip", samples, 1, 8000, false);
 		clip.SetData(data, 0);
 		return clip;
 	}
@@ -82,6 +82,10 @@ public class WaveformTests : IDisposable
 
 		Engine.RunFrame(World.frameTime);
 
+		// Each waveform leaves the view once drawn.
+		Assert.Null(GameObject.Find("waveform"));
+		WaveformVisualisation[] waveforms = Resources.FindObjectsOfTypeAll<WaveformVisualisation>();
+		Assert.Equal(4, waveforms.Length);
 		Assert.Equal(4, textures.waveformTextures.Count);
 		Assert.All(textures.waveformTextures, texture => Assert.True(texture.width == 256 && texture.height == 128));
 		Assert.Same(textures.waveformTextures[3], textures.GetWaveformTexture(3));
@@ -89,18 +93,17 @@ public class WaveformTests : IDisposable
 		Assert.Null(textures.GetWaveformTexture(4));
 
 		// Rock, then Jazz, then Classical; each line at x = 500 + 0.0001 i, y = 10 samples.
+		int j = 0;
 		foreach (string path in new[] { "Rock", "Jazz", "Classical" })
 		{
 			foreach (AudioClip clip in Resources.LoadAll<AudioClip>(path))
 			{
-				GameObject waveform = GameObject.Find("waveform");
+				Transform waveform = waveforms[j++].transform;
 				LineRenderer line = waveform.GetComponent<LineRenderer>();
-				AssertLine(line, clip, waveform.transform);
+				AssertLine(line, clip, waveform);
 				Assert.Equal(500 + 0.0001f * 9, line.GetPosition(9).x, 3);
-				UnityEngine.Object.Destroy(waveform);
 			}
 		}
-		Assert.Null(GameObject.Find("waveform"));
 	}
 
 	[Fact]

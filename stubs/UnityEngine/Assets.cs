@@ -8,16 +8,36 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		internal int _channels = 1;
-
 		float[] _data = new float[0];
+
+		// Scripts make clips through Create.
+		internal AudioClip()
+		{
+		}
+
+		public int channels { get; internal set; } = 1;
+
+		public int frequency { get; internal set; }
 
 		public int samples
 		{
 			get
 			{
-				return _data.Length / _channels;
+				return _data.Length / channels;
 			}
+		}
+
+		/// <summary>
+		/// A silent clip of lengthSamples samples in each channel.
+		/// </summary>
+		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+		{
+			AudioClip clip = new AudioClip();
+			clip.name = name;
+			clip.channels = channels;
+			clip.frequency = frequency;
+			clip._data = new float[lengthSamples * channels];
+			return clip;
 		}
 
 		/// <summary>
@@ -25,7 +45,7 @@ namespace UnityEngine
 		/// </summary>
 		public bool GetData(float[] data, int offsetSamples)
 		{
-			int offset = offsetSamples * _channels;
+			int offset = offsetSamples * channels;
 			Array.Copy(_data, offset, data, 0, Math.Min(data.Length, _data.Length - offset));
 			return true;
 		}
@@ -35,7 +55,7 @@ namespace UnityEngine
 		/// </summary>
 		public bool SetData(float[] data, int offsetSamples)
 		{
-			int offset = offsetSamples * _channels;
+			int offset = offsetSamples * channels;
 			if (offset + data.Length > _data.Length)
 			{
 				Array.Resize(ref _data, offset + data.Length);
@@ -232,6 +252,7 @@ namespace UnityEngine
 
 	public class Camera : Component
 	{
+		public bool enabled = true;
 		public bool orthographic;
 		public RenderTexture targetTexture;
 

@@ -187,6 +187,14 @@ namespace UnityEngine
 			return assets.ToArray();
 		}
 
+		/// <summary>
+		/// Every live component of type T, active or not, in the order they were added.
+		/// </summary>
+		public static T[] FindObjectsOfTypeAll<T>() where T : Component
+		{
+			return Engine._components.FindAll(component => component is T).ConvertAll(component => (T)component).ToArray();
+		}
+
 		static Object Load(string file)
 		{
 			Object asset;
@@ -213,7 +221,8 @@ namespace UnityEngine
 				int size = BitConverter.ToInt32(bytes, position + 4);
 				if (chunk == "fmt ")
 				{
-					clip._channels = BitConverter.ToInt16(bytes, position + 10);
+					clip.channels = BitConverter.ToInt16(bytes, position + 10);
+					clip.frequency = BitConverter.ToInt32(bytes, position + 12);
 				}
 				else if (chunk == "data")
 				{
