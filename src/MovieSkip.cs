@@ -16,7 +16,7 @@ public class MovieSkip : MonoBehaviour
 		
 		// The movie's sound is played through a separate audio source added to this object.
 		AudioClip ac = ((MovieTexture)mrenderer.material.mainTexture).audioClip;
-		AudioSource ads = gameObject.AddComponent<AudioSource>() as AudioSource;
+		AudioSource ads = gameObject.AddComponent<AudioSource>();
 		ads.clip = ac;
 
 		ads.Play();

@@ -95,7 +95,7 @@ public class WaveformVisualisation : MonoBehaviour {
 
 		for (int i = 0; i < resample; i ++) 
 		{
-			points[i] = _transform.TransformPoint(new Vector2((float)i, _data[(int)(i * (1f/quality))]));
+			points[i] = _transform.TransformPoint(new Vector2(i, _data[(int)(i * (1f/quality))]));
 		}
 
 
