@@ -28,7 +28,7 @@ public class GameController : MonoBehaviour
 
 	AudioClip[] _activeClips;
 
-	AudioSource[] _audioSource;
+	AudioSource[] _audioSources;
 
 	bool[] _activatedClips;
 	float[] _clipTime;
@@ -120,12 +120,12 @@ public class GameController : MonoBehaviour
 			_trackSliders[i] = GameObject.Find("Track" + i).GetComponent<Slider>();
 		}
 
-		_audioSource = new AudioSource[4];
+		_audioSources = new AudioSource[4];
 		for (int i = 0; i < 4; i++)
 		{
-			_audioSource[i] = gameObject.AddComponent<AudioSource>();
-			_audioSource[i].playOnAwake = true;
-			_audioSource[i].loop = true;
+			_audioSources[i] = gameObject.AddComponent<AudioSource>();
+			_audioSources[i].playOnAwake = true;
+			_audioSources[i].loop = true;
 		}
 
 		_sequenceSpeed = 10;
@@ -142,8 +142,8 @@ public class GameController : MonoBehaviour
 		{
 			// All four sources play from the start at zero volume so that raising a volume later
 			// brings a track in already in sync with the others.
-			_audioSource[i].Play();
-			_audioSource[i].volume = 0f;
+			_audioSources[i].Play();
+			_audioSources[i].volume = 0f;
 		}
 		_activatedClips = new bool[4];
 		_clipOvertime = new float[4];
@@ -229,14 +229,14 @@ public class GameController : MonoBehaviour
 				{
 					// Fires once, on the frame the 8-second bonus runs out, dimming every segment
 					// that carries this track.
-					Lightdown(_audioSource[i].clip);
+					Lightdown(_audioSources[i].clip);
 				}
 			}
 
 			if (_activatedClips[i] && _clipOvertime[i] <= 0)
 			{
 				Debug.Log("Activated");
-				_audioSource[i].volume = 1;
+				_audioSources[i].volume = 1;
 
 				_clipTime[i] += Time.deltaTime;
 
@@ -247,7 +247,7 @@ public class GameController : MonoBehaviour
 					Instantiate(_particleSystem, new Vector3(-8.4f + i * 1.1f, -0.6f, -2.9f), Quaternion.LookRotation(Vector3.up));
 					_clipOvertime[i] = 8f;
 					_clipTime[i] = 0;
-					Lightup(_audioSource[i].clip);
+					Lightup(_audioSources[i].clip);
 					AddScore();
 				}	
 			}
@@ -260,7 +260,7 @@ public class GameController : MonoBehaviour
 				// Clamp our timer
 				if (_clipTime[i] < 0)
 				{
-					_audioSource[i].volume = 0;
+					_audioSources[i].volume = 0;
 					_clipTime[i] = 0;
 				}
 			}
@@ -431,7 +431,7 @@ public class GameController : MonoBehaviour
 		for (int j = 0; j < _activeClips.Length; j ++)
 		{
 			_activeClips[j] = goodClips[j];
-			_audioSource[j].clip = _activeClips[j];
+			_audioSources[j].clip = _activeClips[j];
 		}
 
 

@@ -128,25 +128,25 @@ public class SequenceSpawner : MonoBehaviour
 
 	public AudioClip GenerateClip()
 	{
-		AudioClip[] goodClips = Resources.LoadAll<AudioClip>("NewSong");
+		AudioClip[] clips = Resources.LoadAll<AudioClip>("NewSong");
 
-		int index = Random.Range(0, goodClips.Length);
+		int index = Random.Range(0, clips.Length);
 
-		return goodClips[index];
+		return clips[index];
 	}
 
 	public Texture GetTexture(MusicSequence ms)
 	{
 		// A texture is found only when its name equals the clip's name; otherwise this returns
 		// null.
-		Texture[] WaveformTextures = Resources.LoadAll<Texture>("NewSong");
+		Texture[] textures = Resources.LoadAll<Texture>("NewSong");
 
-		for (int i = 0; i < WaveformTextures.Length; i ++)
+		for (int i = 0; i < textures.Length; i ++)
 		{
 			
-			if (WaveformTextures[i].name == ms.clip.name)
+			if (textures[i].name == ms.clip.name)
 			{			
-				return WaveformTextures[i];
+				return textures[i];
 			}
 		}
 

@@ -5,11 +5,11 @@ public class Test : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		AudioSource[] as1 = GetComponents<AudioSource>();
+		AudioSource[] audioSources = GetComponents<AudioSource>();
 
-		for (int i = 0; i < as1.Length; i ++)
+		for (int i = 0; i < audioSources.Length; i ++)
 		{
-			AudioClip ac = as1[i].clip;
+			AudioClip ac = audioSources[i].clip;
 			Debug.Log("Samples before: " + ac.samples);
 			// Copies every sample from offset 1000 up to 15000 samples before the end, so a clip
 			// needs more than 16000 samples.
@@ -20,7 +20,7 @@ public class Test : MonoBehaviour
 			ac.GetData(data, 1000);
 			newClip.SetData(data, 0);
 
-			as1[i].clip = newClip;
+			audioSources[i].clip = newClip;
 			Debug.Log("Samples after: " + newClip.samples);
 		}
 
